@@ -59,4 +59,38 @@ namespace RalraTra.Common.Logging
         {
         }
     }
+
+    /// <summary>
+    /// Appends each entry as one line, time, level, message and any exception, to the file that
+    /// the provider's options name.
+    /// </summary>
+    public class FileLogger : ILogger
+    {
+        readonly FileLoggerProvider _provider;
+
+        public FileLogger(FileLoggerProvider provider)
+        {
+            _provider = provider;
+        }
+
+        public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+
+        public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None;
+
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception,
+            Func<TState, Exception?, string> formatter)
+        {
+            if (!IsEnabled(logLevel))
+            {
+                return;
+            }
+
+            var line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} [{logLevel}] {formatter(state, exception)}";
+            if (exception != null)
+            {
+                line += " " + exception;
+            }
+            AppendLine(GetLogFilePath(_provider.Options), line);
+        }
+    }
 }
