@@ -147,9 +147,10 @@ public static class NumberFormatExtensions
         string formatted = value.ToString($"N{maxDecimals}");
         if (maxDecimals <= 0)
             return formatted;
-        // Trailing zeros, then a bare separator, are removed, so minDecimals never pads; for
-        // example 1.50 at 2 decimals gives "1.5" and 2.00 gives "2".
-        return formatted.TrimEnd('0').TrimEnd(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToCharArray());
+        // At least minDecimals and at most maxDecimals digits: zeros past minDecimals, then a bare
+        // separator, are trimmed; for example 1.50 at (0, 2) gives "1.5", 2.00 gives "2", and
+        // 1.00 at (2, 2) stays "1.00".
+        return value.ToString("#,0." + new string('0', minDecimals) + new string('#', Math.Max(0, maxDecimals - minDecimals)));
     }
 
     private static string FormatCurrency(decimal value, string symbolOrCode, int minDecimals, int maxDecimals)

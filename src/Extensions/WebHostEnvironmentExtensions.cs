@@ -14,7 +14,7 @@ namespace RalraTra.Common.Extensions
     {
         /// <summary>
         /// With a virtual directory enabled the path is a sibling folder of the content root;
-        /// otherwise it is the web root. The "..\\" separator is Windows-style.
+        /// otherwise it is the web root.
         /// </summary>
         public static string GetProcessedContentPath(this IWebHostEnvironment env, IOptions<AppSettings> appSettingOptions)
         {
@@ -23,7 +23,7 @@ namespace RalraTra.Common.Extensions
             string contentPath = env.ContentRootPath;
             if (appSettings != null)
             {
-                contentPath = appSettings.VirtualDirectory?.IsEnabled == true ? Path.Combine(env.ContentRootPath, "..\\" + appSettings.VirtualDirectory?.Name) : env.WebRootPath;
+                contentPath = appSettings.VirtualDirectory?.IsEnabled == true ? Path.Combine(env.ContentRootPath, ".." + Path.DirectorySeparatorChar + appSettings.VirtualDirectory?.Name) : env.WebRootPath;
 
             }
             return contentPath;

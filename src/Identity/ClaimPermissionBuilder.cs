@@ -11,8 +11,6 @@ namespace RalraTra.Common.Identity
     {
         #region ATTRIBUTES 
 
-        static List<string> claimsList = new List<string>();
-
         public static List<string> _permissions { get; set; } = new List<string>() { "view", "create", "edit", "delete" };
 
         public static List<ModuleClaimModel> _modules = new List<ModuleClaimModel>();
@@ -21,6 +19,7 @@ namespace RalraTra.Common.Identity
 
         public static List<string> GetClaimsList()
         {
+            var claimsList = new List<string>();
             _modules.ForEach(module =>
             {
                 var singleModuleClaims = module.ClaimsList?.Select(x => x.Value).Where(x => x != null)?.ToList();

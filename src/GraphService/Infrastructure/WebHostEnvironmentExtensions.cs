@@ -23,10 +23,9 @@ namespace GraphService.Infrastructure
             if (appSetting != null)
             {
                 // With the virtual directory on, the path is the sibling of the content root named
-                // by it; "..\\" uses a Windows separator. Otherwise the web root is used, even
-                // when VirtualDirectory is null.
+                // by it. Otherwise the web root is used, even when VirtualDirectory is null.
                 path = appSetting.VirtualDirectory?.IsEnabled == true
-                    ? Path.Combine(env.ContentRootPath, "..\\" + appSetting.VirtualDirectory?.Name)
+                    ? Path.Combine(env.ContentRootPath, ".." + Path.DirectorySeparatorChar + appSetting.VirtualDirectory?.Name)
                     : env.WebRootPath;
             }
 
