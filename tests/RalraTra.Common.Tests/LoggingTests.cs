@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using RalraTra.Common.Logging;
 
@@ -11,7 +12,11 @@ public class LoggingTests
         var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "logs");
         using (var factory = LoggerFactory.Create(b => b
             .AddFileLogger(o => { o.FolderPath = folder; o.FilePath = "app.log"; })
-            .AddFilter<FileLoggerProvider>(null, LogLevel.Information)))
+            .AddConfiguration(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
+            {
+                ["LogLevel:Default"] = "Debug",
+                ["FileLogger:LogLevel:Default"] = "Information",
+            }).Build())))
         {
             var logger = factory.CreateLogger("Test");
             logger.LogDebug("hidden entry");
