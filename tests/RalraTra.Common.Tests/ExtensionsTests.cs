@@ -100,6 +100,14 @@ public class ExtensionsTests
         file.DeleteFileFromServer(path[2..], webRoot);
         Assert.Null(FileIOHelper.GetStaticFileIfExists(path, webRoot));
         Assert.Equal("", FileIOHelper.GetStaticFileContentIfExists(path, webRoot));
+
+        var files = new FormFileCollection { file };
+        var saved = files.SaveFilesGetServerPaths("~/docs/", webRoot)!;
+        Assert.NotNull(FileIOHelper.GetStaticFileIfExists(saved.Single(), webRoot));
+        files.DeleteFilesFromServer(saved.Select(p => p[2..]).ToList(), webRoot);
+        Assert.Null(FileIOHelper.GetStaticFileIfExists(saved[0], webRoot));
+        Assert.Null(new FormFileCollection().SaveFilesGetServerPaths("~/docs/", webRoot));
+        Assert.Equal("", new FormFileCollection().SaveFileGetServerPath("~/docs/", webRoot));
     }
 
     [Fact]
