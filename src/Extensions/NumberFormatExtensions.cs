@@ -144,9 +144,8 @@ public static class NumberFormatExtensions
     {
         // Formats with the current culture, so group and decimal separators follow the thread
         // culture.
-        string formatted = value.ToString($"N{maxDecimals}");
         if (maxDecimals <= 0)
-            return formatted;
+            return value.ToString($"N{maxDecimals}");
         // At least minDecimals and at most maxDecimals digits: zeros past minDecimals, then a bare
         // separator, are trimmed; for example 1.50 at (0, 2) gives "1.5", 2.00 gives "2", and
         // 1.00 at (2, 2) stays "1.00".

@@ -66,11 +66,11 @@ namespace RalraTra.Common.Logging
     /// </summary>
     public class FileLogger : ILogger
     {
-        readonly FileLoggerProvider _provider;
+        readonly string _filePath;
 
         public FileLogger(FileLoggerProvider provider)
         {
-            _provider = provider;
+            _filePath = GetLogFilePath(provider.Options);
         }
 
         public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
@@ -90,7 +90,7 @@ namespace RalraTra.Common.Logging
             {
                 line += " " + exception;
             }
-            AppendLine(GetLogFilePath(_provider.Options), line);
+            AppendLine(_filePath, line);
         }
     }
 }
