@@ -1,4 +1,5 @@
 using RalraTra.Common.Identity;
+using System;
 using System.Linq;
 using System.Security.Claims;
 using System.Security.Principal;
@@ -50,7 +51,7 @@ namespace RalraTra.Common.Extensions
                 return false;
             }
             var rolesClaimStr = (identity as ClaimsIdentity)?.FirstOrNull("roles");
-            if (rolesClaimStr == null || rolesClaimStr.Length == 0 || !rolesClaimStr.Contains(string.Join(",", roles)))
+            if (rolesClaimStr == null || rolesClaimStr.Length == 0 || roles.Except(rolesClaimStr.Split(',', StringSplitOptions.TrimEntries)).Any())
             {
                 return false;
             }
@@ -63,7 +64,7 @@ namespace RalraTra.Common.Extensions
                 return false;
             }
             var rolesClaimStr = (identity as ClaimsIdentity)?.FirstOrNull("claims");
-            if (rolesClaimStr == null || rolesClaimStr.Length == 0 || !rolesClaimStr.Contains(string.Join(",", claims)))
+            if (rolesClaimStr == null || rolesClaimStr.Length == 0 || claims.Except(rolesClaimStr.Split(',', StringSplitOptions.TrimEntries)).Any())
             {
                 return false;
             }

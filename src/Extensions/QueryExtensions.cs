@@ -24,10 +24,11 @@ namespace RalraTra.Common.Extensions
         public static Func<T, T> QueryFields<T>(string fields = "")
         {
             string[] fieldArray;
-            // Only the exact empty string selects all properties; null reaches Split and throws.
+            // Only the exact empty string selects all settable, non-indexer properties; null
+            // reaches Split and throws.
             if (fields == "")
             {
-                var properties = typeof(T).GetProperties();
+                var properties = typeof(T).GetProperties().Where(p => p.CanWrite && p.GetIndexParameters().Length == 0);
                 fieldArray = [.. properties.Select(propertyInfo => propertyInfo.Name)];
             }
             else

@@ -82,7 +82,7 @@ namespace RalraTra.Common.Helpers
                 propertyTypeName = CheckPermitiveType(property.PropertyType);
             }
             else if (property.PropertyType.IsGenericType &&
-                property.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
+                genericTypes.Contains(property.PropertyType.GetGenericTypeDefinition()))
             {
                 var typeOfList = property.PropertyType.GetGenericArguments().First();
                 if (typeOfList != null)
@@ -132,7 +132,7 @@ namespace RalraTra.Common.Helpers
                 isNullable = "?";
             }
             else if (property.PropertyType.IsGenericType &&
-                property.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
+                genericTypes.Contains(property.PropertyType.GetGenericTypeDefinition()))
             {
                 isNullable = "?";
             }

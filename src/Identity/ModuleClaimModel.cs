@@ -76,7 +76,7 @@ namespace RalraTra.Common.Identity
         public string ModuleNameValue => ModuleName.Replace(" ","").Replace("_", ".").Replace('-', '.').ToLower();
         public string? ServiceName { get; set; }
         public string? AppCode { get; set; }
-        public string? AppName => AppCode.Replace("_", " ").Replace('-', ' ').ToSentenceCase();
+        public string? AppName => AppCode?.Replace("_", " ").Replace('-', ' ').ToSentenceCase();
         public List<PermissionClaimModel?>? ClaimsList { get; set; }
         public string[] Permissions
         {

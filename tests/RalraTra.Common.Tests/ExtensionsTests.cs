@@ -60,8 +60,9 @@ public class ExtensionsTests
         Assert.True(identity.HasClaims("orders.view,orders.edit"));
         Assert.False(identity.HasClaims("orders.view"));
         Assert.True(identity.HasRolesString("Administrator", "User"));
-        Assert.False(identity.HasRolesString("Root"));
-        Assert.True(identity.HasClaimsString("orders.view"));
+        Assert.False(identity.HasRolesString("Root") || identity.HasRolesString("Admin"));
+        Assert.True(identity.HasRolesString("User", "Administrator"));
+        Assert.True(identity.HasClaimsString("orders.view") && identity.HasClaimsString("orders.edit", "orders.view"));
         Assert.True(user.HasPermission("Orders", "VIEW"));
         Assert.True(user.HasPermission("orders.edit"));
         Assert.True(user.HasPermissions(new[] { "x.y", "orders.view" }));

@@ -12,6 +12,7 @@ public class HelpersTests
         public DateTime Created { get; set; }
         public int? Count { get; set; }
         public List<int>? Ids { get; set; }
+        public ICollection<string>? Tags { get; set; }
         public Product? Item { get; set; }
     }
 
@@ -24,7 +25,7 @@ public class HelpersTests
     public void CsToTs_WritesClassesWithTypesAndConstants()
     {
         Assert.Equal("export class TsSample {\n    public title: string;\n    public active: boolean;\n    public created: Date;\n"
-            + "    public count?: number;\n    public ids?: number[];\n    public item: Product;\n    public static KIND = 'sample';\n}",
+            + "    public count?: number;\n    public ids?: number[];\n    public tags?: string[];\n    public item: Product;\n    public static KIND = 'sample';\n}",
             CsToTsConverter.ConvertClass(typeof(TsSample), includeConstants: true));
         Assert.DoesNotContain("KIND", CsToTsConverter.ConvertClass(typeof(TsSample)));
         Assert.Equal("export class TsDerived extends TsSample {\n    public total: number;\n}\nexport class Product {\n"

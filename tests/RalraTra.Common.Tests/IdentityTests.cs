@@ -13,6 +13,7 @@ public class IdentityTests
         Assert.Equal(("User profile", "userprofile"), (Profile.ModuleName, Profile.ModuleNameValue));
         Assert.Equal(new[] { "View", "Export all" }, Profile.ClaimsList!.Select(c => c!.Name));
         Assert.Equal(new[] { "userprofile.view", "userprofile.export_all" }, Profile.ClaimsList!.Select(c => c!.Value));
+        Assert.Null(Profile.AppName);
 
         var orders = Orders();
         Assert.Equal(new[] { "view", "create", "edit", "delete", "approve" }, orders.Permissions);

@@ -108,6 +108,14 @@ public class PagingTests
         var copy = QueryExtensions.QueryFields<Product>("Name, Price")(new Product { Name = "Kiwi", Color = "green", Price = 7 });
         Assert.Equal(("Kiwi", "", 7), (copy.Name, copy.Color, copy.Price));
         Assert.Equal("green", QueryExtensions.QueryFields<Product>()(new Product { Color = "green" }).Color);
+        Assert.Equal("ab", QueryExtensions.QueryFields<Label>()(new Label { Name = "ab" }).Name);
+    }
+
+    public class Label
+    {
+        public string Name { get; set; } = "";
+        public int Length => Name.Length;
+        public char this[int i] => Name[i];
     }
 
     public class NameOnly { public string? Name { get; set; } }
