@@ -34,7 +34,7 @@ namespace RalraTra.Common
                 errorCode.GetDescription(), innerException)
         {
             this.ErrorCode = errorCode;
-            ErrorMessage = errorCode.GetDescription();
+            ErrorMessage = $"{errorCode.GetDescription()} {extendedMessage}".TrimEnd();
 
         }
 

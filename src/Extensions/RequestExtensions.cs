@@ -48,9 +48,9 @@ namespace RalraTra.Common.Extensions
             {
                 if (!string.IsNullOrEmpty(virtualDirectoryName))
                 {
-                    // Drops the virtual directory before the base is swapped for "~/", the reverse
-                    // of CheckAndGetAbsoluteUri.
-                    uriToCheck = uriToCheck.Replace($"/{virtualDirectoryName}", "");
+                    // Drops the virtual directory that follows the base before the base is swapped
+                    // for "~/", the reverse of CheckAndGetAbsoluteUri.
+                    uriToCheck = uriToCheck.Replace($"{requestAbsoluteUri}{virtualDirectoryName}/", requestAbsoluteUri);
                 }
                 uriToCheck = uriToCheck.Replace(requestAbsoluteUri, "~/");
             }

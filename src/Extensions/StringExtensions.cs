@@ -42,7 +42,7 @@ namespace RalraTra.Common.Extensions
                 else if (str.Contains("-"))
                     textCase = TextCase.KebabCase;
                 else if (Regex.IsMatch(str, "[a-z][A-Z]"))
-                    textCase = TextCase.CamelCase;
+                    textCase = char.IsUpper(str[0]) ? TextCase.PascalCase : TextCase.CamelCase;
                 else
                     textCase = TextCase.SentenceCase;
             }
@@ -62,13 +62,13 @@ namespace RalraTra.Common.Extensions
             // Convert to target case
             return textCase switch
             {
-                TextCase.CamelCase => words[0] + string.Concat(words.Skip(1).Select(Capitalize)),
+                TextCase.CamelCase => words.FirstOrDefault() + string.Concat(words.Skip(1).Select(Capitalize)),
                 TextCase.PascalCase => string.Concat(words.Select(Capitalize)),
                 TextCase.SnakeCase => string.Join("_", words),
                 TextCase.ScreamingSnakeCase => string.Join("_", words).ToUpperInvariant(),
                 TextCase.KebabCase => string.Join("-", words),
                 TextCase.TitleCase => string.Join(" ", words.Select(Capitalize)),
-                TextCase.SentenceCase => string.Join(" ", words.Skip(1).Prepend(Capitalize(words[0]))),
+                TextCase.SentenceCase => string.Join(" ", words.Skip(1).Prepend(Capitalize(words.FirstOrDefault() ?? ""))),
                 _ => str
             };
         }

@@ -43,7 +43,7 @@ namespace RalraTra.Common.Paging.Attributes
     {
         /// <summary>
         /// Configures this property to accept decimals and be searchable using the <see cref="SearchableAttribute"/> and 
-        /// will handle comparison to decimal columns with a minimum decimal precision of 2.
+        /// will handle comparison to decimal amounts stored as ints in hundredths (a precision of 2).
         /// </summary>
         public SearchableDecimalAttribute()
         {

@@ -4,8 +4,8 @@ using System.Linq.Expressions;
 namespace RalraTra.Common.Paging.Providers
 {
     /// <summary>
-    /// Turns the input decimal into an int by shifting its decimal point at least two places. The
-    /// property must be int for the comparison to build.
+    /// Turns the input decimal into an int in hundredths, rounding it to two places and shifting
+    /// its decimal point two places. The property must be int for the comparison to build.
     /// </summary>
     public class DecimalToIntSearchExpressionProvider : DefaultSearchExpressionProvider
     {
@@ -17,6 +17,9 @@ namespace RalraTra.Common.Paging.Providers
                 throw new ArgumentException("Individual search value");
             }
 
+            // Rounded first, so that the scale below is at most 2 whatever digits the input has.
+            value = Math.Round(value, 2);
+
             // Byte 2 of the flags word is the decimal's scale, the number of digits after the
             // point.
             byte scale = BitConverter.GetBytes(Decimal.GetBits(value)[3])[2];
@@ -25,8 +28,8 @@ namespace RalraTra.Common.Paging.Providers
                 scale = 2;
             }
 
-            // Example: "12.5" has scale 1, raised to 2, giving 1250. "1.234" keeps scale 3, giving
-            // 1234.
+            // Example: "12.5" has scale 1, raised to 2, giving 1250. "1.234" is rounded to 1.23,
+            // giving 123, and "1.100" to 1.10, giving 110.
             var multipliedValue = value * (decimal)Math.Pow(10, scale);
 
             return Expression.Constant((int)multipliedValue);
