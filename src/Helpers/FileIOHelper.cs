@@ -9,7 +9,7 @@ namespace RalraTra.Common.Helpers
         public static string SaveFileGetDbPath(string dynamicDirectoryPath, string webRootPath, IFormFile file)
         {
             var ticks = DateTime.Now.Ticks;
-            var newFileName = $"{ticks}{Path.GetExtension(file.FileName)}";
+            var newFileName = $"{ticks}_{Guid.NewGuid():N}{Path.GetExtension(file.FileName)}";
             var dbPath = $"{dynamicDirectoryPath}{newFileName}";
 
             var actualPath = $"{webRootPath}{dbPath.Replace('/', Path.DirectorySeparatorChar).Replace("~", "")}";
