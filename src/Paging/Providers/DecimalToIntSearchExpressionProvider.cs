@@ -17,20 +17,9 @@ namespace RalraTra.Common.Paging.Providers
                 throw new ArgumentException("Individual search value");
             }
 
-            // Rounded first, so that the scale below is at most 2 whatever digits the input has.
-            value = Math.Round(value, 2);
-
-            // Byte 2 of the flags word is the decimal's scale, the number of digits after the
-            // point.
-            byte scale = BitConverter.GetBytes(Decimal.GetBits(value)[3])[2];
-            if (scale < 2)
-            {
-                scale = 2;
-            }
-
-            // Example: "12.5" has scale 1, raised to 2, giving 1250. "1.234" is rounded to 1.23,
-            // giving 123, and "1.100" to 1.10, giving 110.
-            var multipliedValue = value * (decimal)Math.Pow(10, scale);
+            // Always hundredths, whatever digits the input has: "12.5" gives 1250, "1.100" gives
+            // 110, and "1.234" is rounded to 1.23, giving 123.
+            var multipliedValue = Math.Round(value, 2) * 100;
 
             return Expression.Constant((int)multipliedValue);
         }
