@@ -37,10 +37,10 @@ namespace RalraTra.Common.Extensions
             {
                 return retVal;
             }
-            var allRoles = (identity as ClaimsIdentity)?.FindAll("claims")?.ToList();
-            if (allRoles?.Count > 0)
+            var allClaims = (identity as ClaimsIdentity)?.FindAll("claims")?.ToList();
+            if (allClaims?.Count > 0)
             {
-                retVal = allRoles.Any(ci => claims.Contains(ci.Value));
+                retVal = allClaims.Any(ci => claims.Contains(ci.Value));
             }
             return retVal;
         }
@@ -63,8 +63,8 @@ namespace RalraTra.Common.Extensions
             {
                 return false;
             }
-            var rolesClaimStr = (identity as ClaimsIdentity)?.FirstOrNull("claims");
-            if (rolesClaimStr == null || rolesClaimStr.Length == 0 || claims.Except(rolesClaimStr.Split(',', StringSplitOptions.TrimEntries)).Any())
+            var claimsClaimStr = (identity as ClaimsIdentity)?.FirstOrNull("claims");
+            if (claimsClaimStr == null || claimsClaimStr.Length == 0 || claims.Except(claimsClaimStr.Split(',', StringSplitOptions.TrimEntries)).Any())
             {
                 return false;
             }
