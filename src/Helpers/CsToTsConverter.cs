@@ -79,7 +79,7 @@ namespace RalraTra.Common.Helpers
             typeof(IEnumerable<>), typeof(IList<>) };
             if (genericTypes.Contains(property.PropertyType))
             {
-                propertyTypeName = CheckPermitiveType(property.PropertyType);
+                propertyTypeName = CheckPrimitiveType(property.PropertyType);
             }
             else if (property.PropertyType.IsGenericType &&
                 genericTypes.Contains(property.PropertyType.GetGenericTypeDefinition()))
@@ -87,7 +87,7 @@ namespace RalraTra.Common.Helpers
                 var typeOfList = property.PropertyType.GetGenericArguments().First();
                 if (typeOfList != null)
                 {
-                    propertyTypeName = $"{CheckPermitiveType(typeOfList)}[]";
+                    propertyTypeName = $"{CheckPrimitiveType(typeOfList)}[]";
                 }
                 else
                 {
@@ -100,7 +100,7 @@ namespace RalraTra.Common.Helpers
             }
             return propertyTypeName;
         }
-        private static string CheckPermitiveType(Type type)
+        private static string CheckPrimitiveType(Type type)
         {
             var propertyTypeName = $"{type.Name}";
             if (type == typeof(string))
