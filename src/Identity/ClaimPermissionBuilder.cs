@@ -79,9 +79,9 @@ namespace RalraTra.Common.Identity
                     File.WriteAllText(claimFile.FullName, contentStr);
                 else
                 {
-                    using StreamWriter swq = File.CreateText(Path.Combine(dir.FullName, fileName));
-                    swq.Write(contentStr);
-                    swq.Close();
+                    using StreamWriter writer = File.CreateText(Path.Combine(dir.FullName, fileName));
+                    writer.Write(contentStr);
+                    writer.Close();
                 }
 
             }
